@@ -23,23 +23,23 @@ namespace Tests {
         }
 
         [Fact]
-        public void RunsTheSecondArgumentsFileAndDumpsItsNumberedLines() {
+        public void RunsTheGivenFileAndDumpsItsNumberedLines() {
             string path = SourceFile("mov [0] 5 ; counter\r\nmov [1] 1\r\n\r\nmul [1] [0]\r\nsub [0] 1\r\njnz [0] 4\r\nadd [1] 0.5\r\ndiv [1] 2\r\nout [1]");
 
-            Assert.Equal(Start + "60.25\n", Run("run", path));
+            Assert.Equal(Start + "60.25\n", Run(path));
             string dump = File.ReadAllText(path + "dump");
             Assert.StartsWith("1\tmov [0] 5 ; counter\n2\t", dump);
             Assert.EndsWith("\n9\tout [1]\n", dump);
         }
 
         [Fact]
-        public void WithoutASecondArgumentRunsMainAsmOfTheCurrentFolder() {
+        public void WithoutAnArgumentRunsMainAsmOfTheCurrentFolder() {
             string before = Directory.GetCurrentDirectory();
             Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
             try {
                 Assert.Equal(Start, Run());
                 File.WriteAllText("main.asm", "out 7");
-                Assert.Equal(Start + "7\n", Run("other.asm"));
+                Assert.Equal(Start + "7\n", Run());
                 Assert.Equal("1\tout 7\n", File.ReadAllText("main.asmdump"));
             }
             finally {

@@ -7,11 +7,10 @@ namespace MathApp {
         static void Main(string[] args) {
 
             string truearg;
-            // args[0] is skipped, so a file path is read only when at least two arguments are
-            // given; the path must be the second one.
-            if (args.Length > 1) {
-                truearg = System.IO.File.ReadAllText(args[1]);
-                DebugDumper.GenerateDumpFile(truearg, args[1] + "dump");
+            // The last argument is the file path, so both "prog.asm" and "run prog.asm" work.
+            if (args.Length > 0) {
+                truearg = System.IO.File.ReadAllText(args[args.Length - 1]);
+                DebugDumper.GenerateDumpFile(truearg, args[args.Length - 1] + "dump");
             }
             else if (System.IO.File.Exists("main.asm")) {
                 truearg = System.IO.File.ReadAllText("main.asm");

@@ -44,9 +44,9 @@ namespace MathLib
             double dEndX = obj.pE.IsNull() ? 0 : System.Math.Round(obj.pE.dX, cConstants.DG);
             double dEndY = obj.pE.IsNull() ? 0 : System.Math.Round(obj.pE.dY, cConstants.DG);
 
-            // Start and end are summed, so a reversed shape gives the same total and lands in the
-            // same bucket as its forward form, as Equals requires.
-            return (HashShapeType + dStartX + dStartY + dEndX + dEndY).GetHashCode();
+            // Start and end are summed in pairs, so a reversed shape gives the very same total and
+            // lands in the same bucket as its forward form, as Equals requires.
+            return (HashShapeType + (dStartX + dEndX) + (dStartY + dEndY)).GetHashCode();
         }
     }
 }
