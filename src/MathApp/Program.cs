@@ -6,23 +6,23 @@ namespace MathApp {
     class Program {
         static void Main(string[] args) {
 
-            string truearg;
+            string source;
             // The last argument is the file path, so both "prog.asm" and "run prog.asm" work.
             if (args.Length > 0) {
-                truearg = System.IO.File.ReadAllText(args[args.Length - 1]);
-                DebugDumper.GenerateDumpFile(truearg, args[args.Length - 1] + "dump");
+                source = System.IO.File.ReadAllText(args[args.Length - 1]);
+                DebugDumper.GenerateDumpFile(source, args[args.Length - 1] + "dump");
             }
             else if (System.IO.File.Exists("main.asm")) {
-                truearg = System.IO.File.ReadAllText("main.asm");
-                DebugDumper.GenerateDumpFile(truearg, "main.asmdump");
+                source = System.IO.File.ReadAllText("main.asm");
+                DebugDumper.GenerateDumpFile(source, "main.asmdump");
             }
             else {
                 // With no file, an empty source is still passed to the parser loop.
-                truearg = "";
+                source = "";
             }
             Operations op = new Operations(409600);
             Console.WriteLine("[ASM] System started!");
-            op.EquParserLoop(truearg);
+            op.EquParserLoop(source);
         }
     }
 }
